@@ -184,7 +184,7 @@ public class ButtonManager : MonoBehaviour
 	private void UpdateSoundConfigButtonText()
 	{
 		var text = isLangJa ? "サウンド " : "Sound ";
-		text += FindObjectOfType<ConfigManager>().GetConfigFlag(ConfigManager.TYPE.SOUND) ? "ON" : "OFF";
+		text += FindObjectOfType<ConfigManager>().GetConfigFlag(ConfigManager.TYPE.SOUND) ? "OFF" : "ON";
 		soundConfigButtonText.text = text;
 	}
 }
