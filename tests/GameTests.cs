@@ -133,12 +133,17 @@ public class GameTests
 	}
 
 	[Fact]
-	public void PictureAndNameShareTheCreatureByName()
+	public void PictureIsTakenWithoutTheButtonsAndShared()
 	{
 		var output = Start("yes", "yes", "picture");
 		Assert.Contains("[Buttons] active False\n[Buttons] active True\nShare: I am growing Jellyfish!", output);
 		Assert.True(File.Exists(Path.Combine(dataDir, "screenshot.png")));
-		Assert.Contains("growing Nemo!", Play("name", "type Nemo", "ok", "picture"));
+	}
+
+	[Fact]
+	public void NameIsSavedOnOkAndAnEmptyOneKeepsTheDefault()
+	{
+		Assert.Contains("growing Nemo!", Start("yes", "yes", "name", "type Nemo", "ok", "picture"));
 		Assert.Contains("growing Nemo!", Play("name", "type Bob", "cancel", "picture"));
 		Assert.Contains("growing Jellyfish!", Play("name", "type ", "ok", "picture"));
 	}
