@@ -8,7 +8,7 @@ public class DialogManager
 {
 	public static readonly DialogManager Instance = new DialogManager();
 	public readonly List<Action<bool>> open = new List<Action<bool>>();
-	private string decide, cancel, close;
+	private string decide = "OK", cancel = "Cancel", close = "Close";
 
 	public void SetLabel(string decide, string cancel, string close)
 	{

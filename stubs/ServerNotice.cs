@@ -13,7 +13,7 @@ public class ServerNotice
 		var path = Path.Combine(Application.persistentDataPath, "notice.txt");
 		if (File.Exists(path))
 		{
-			DialogManager.Instance.ShowSubmitDialog(File.ReadAllText(path), result => callback(true));
+			DialogManager.Instance.ShowSubmitDialog(File.ReadAllText(path).Trim(), result => callback(true));
 		}
 		else
 		{
