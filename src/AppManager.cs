@@ -191,14 +191,14 @@ public class AppManager : MonoBehaviour
     {
 		DialogManager.Instance.SetLabel(Define.NORMAL_DIALOG_SELECT_TEXT_1, Define.NORMAL_DIALOG_SELECT_TEXT_2, Define.NORMAL_DIALOG_SELECT_TEXT_3);
 		DialogManager.Instance.ShowSubmitDialog(
-			(isLangJa ? ("あなたの" + Define.DEFAULA_PLAYE_NAME + "を育てましょう") : ("Grow your " + Define.DEFAULA_PLAYE_NAME + "!")),
-			(isLangJa ? ("育て方はとっても簡単です。\n" + "四日に一度は餌をやり、一週間に一度は水を交換しましょう。\n" +  Define.DEFAULA_PLAYE_NAME + "は毎日少しずつ大きくなります。") : ("Care of " + Define.DEFAULA_PLAYE_NAME + " is very easy.\n" + "Feed your " + Define.DEFAULA_PLAYE_NAME + " once every four days and change the water once a week.")),
+			(isLangJa ? ("あなたの" + Define.DEFAULT_PLAYER_NAME + "を育てましょう") : ("Grow your " + Define.DEFAULT_PLAYER_NAME + "!")),
+			(isLangJa ? ("育て方はとっても簡単です。\n" + "四日に一度は餌をやり、一週間に一度は水を交換しましょう。\n" +  Define.DEFAULT_PLAYER_NAME + "は毎日少しずつ大きくなります。") : ("Care of " + Define.DEFAULT_PLAYER_NAME + " is very easy.\n" + "Feed your " + Define.DEFAULT_PLAYER_NAME + " once every four days and change the water once a week.")),
 			(bool result) =>
 			{
 				DialogManager.Instance.SetLabel(Define.NORMAL_DIALOG_SELECT_TEXT_1, Define.NORMAL_DIALOG_SELECT_TEXT_2, Define.NORMAL_DIALOG_SELECT_TEXT_3);
 				DialogManager.Instance.ShowSubmitDialog(
-					(isLangJa ? ("さっそく餌をあげてみましょう") : ("First, Let's feed your " + Define.DEFAULA_PLAYE_NAME + ".")),
-					(isLangJa ? ((Define.DEFAULA_PLAYE_NAME + "は少しおなかが減っているようです。\n" + "満腹になるまで餌をあげましょう。")) : (Define.DEFAULA_PLAYE_NAME + " looks a little hungry.\n" + "Feed it until full.")),
+					(isLangJa ? ("さっそく餌をあげてみましょう") : ("First, Let's feed your " + Define.DEFAULT_PLAYER_NAME + ".")),
+					(isLangJa ? ((Define.DEFAULT_PLAYER_NAME + "は少しおなかが減っているようです。\n" + "満腹になるまで餌をあげましょう。")) : (Define.DEFAULT_PLAYER_NAME + " looks a little hungry.\n" + "Feed it until full.")),
 					(bool nextresult) =>
 					{
 					}
@@ -276,7 +276,7 @@ public class AppManager : MonoBehaviour
 		var playerName = playerClass.GetPlayerName();
 		DialogManager.Instance.SetLabel(Define.NORMAL_DIALOG_SELECT_TEXT_1, Define.NORMAL_DIALOG_SELECT_TEXT_2, Define.NORMAL_DIALOG_SELECT_TEXT_3);
 		DialogManager.Instance.ShowSubmitDialog(
-			(isLangJa ? (playerName + "は死んでしまいました……。\n" +  "新しい" + Define.DEFAULA_PLAYE_NAME + "を育てましょう。") : ("Your " + playerName + " has died.\n" + "Let's grow the new one.")),
+			(isLangJa ? (playerName + "は死んでしまいました……。\n" +  "新しい" + Define.DEFAULT_PLAYER_NAME + "を育てましょう。") : ("Your " + playerName + " has died.\n" + "Let's grow the new one.")),
 			(bool result) =>
 			{
 				GoogleAnalytics.Send("/Die/Day" + growManager.getDay().ToString());
@@ -324,7 +324,7 @@ public class AppManager : MonoBehaviour
 		DialogManager.Instance.SetLabel(Define.NORMAL_DIALOG_SELECT_TEXT_1, Define.NORMAL_DIALOG_SELECT_TEXT_2, Define.NORMAL_DIALOG_SELECT_TEXT_3);
 		DialogManager.Instance.ShowSelectDialog(
 			(isLangJa ? ("水槽を大きくしますか？") : ("Do you want to increase the water tank?")),
-			(isLangJa ? ("（水槽を大きくすると、" + Define.DEFAULA_PLAYE_NAME + "が今までより小さく見えます）") : ("(*" + Define.DEFAULA_PLAYE_NAME + " will look smaller than now.)")),
+			(isLangJa ? ("（水槽を大きくすると、" + Define.DEFAULT_PLAYER_NAME + "が今までより小さく見えます）") : ("(*" + Define.DEFAULT_PLAYER_NAME + " will look smaller than now.)")),
 			(bool result) =>
 			{
 				if (result)
@@ -459,7 +459,7 @@ public class AppManager : MonoBehaviour
 		for(int weekAfter = 2; weekAfter <= 10; ++weekAfter)
 		{
 			double afterSec = (double)(7 * 24 * 60 * 60) * weekAfter;
-			string remerberText = isLangJa ? (Define.DEFAULA_PLAYE_NAME+"のこと、たまには思い出してあげてください…") : ("Remember " + Define.DEFAULA_PLAYE_NAME + "...");
+			string remerberText = isLangJa ? (Define.DEFAULT_PLAYER_NAME+"のこと、たまには思い出してあげてください…") : ("Remember " + Define.DEFAULT_PLAYER_NAME + "...");
 			Notification.RegisterLocalNotification(notifyID++, afterSec, remerberText);
 		}
 	}

@@ -12,7 +12,7 @@ public static class Define
 	public static readonly string REVIEW_DIALOG_SELECT_TEXT_3 = isLangJa ? "閉じる" : "Close";
 	public static readonly string REVIEW_DIALOG_TITLE = isLangJa ? "レビューのお願い" : "Please review";
 	public static readonly string REVIEW_DIALOG_BODY = isLangJa ? "気に入っていただけたら、レビューで応援してください。" : "If you enjoy the game, please write a review.";
-	public static readonly string DEFAULA_PLAYE_NAME = isLangJa ? "クラゲ" : "Jellyfish";
+	public static readonly string DEFAULT_PLAYER_NAME = isLangJa ? "クラゲ" : "Jellyfish";
 	public static readonly string SHARE_TEXT = isLangJa ? "[p1]を育てています！" : "I am growing [p1]!";
 	public const string SHARE_URL_TEXT = "https://example.com/app";
 	public const string APPSTORE_URL = "https://example.com/appstore";

@@ -29,7 +29,7 @@ public class Player : MonoBehaviour
 	public string GetPlayerName()
 	{
 		var playerName = PlayerPrefs.GetString(PLAYER_NAME_SAVE_KEY, string.Empty);
-		return playerName == string.Empty ? Define.DEFAULA_PLAYE_NAME : playerName;
+		return playerName == string.Empty ? Define.DEFAULT_PLAYER_NAME : playerName;
 	}
 
 	public void SetPlayerName(string playerName)
