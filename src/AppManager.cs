@@ -206,7 +206,7 @@ public class AppManager : MonoBehaviour
 			}
 		);
 
-		waterManager.SetWaterCleen();
+		waterManager.SetWaterClean();
         state = STATE.NORMAL;
     }
 

@@ -29,14 +29,14 @@ public class WaterManager : MonoBehaviour
 		water.color = Color.Lerp(DIRTY_COLOR, CLEAN_COLOR, (float)(getQualitySeconds(0.0) / DIRTY_SECONDS));
 	}
 
-	public void SetWaterCleen()
+	public void SetWaterClean()
 	{
 		PlayerPrefs.SetString(WATER_CHANGE_TIME_SAVE_KEY, DateTime.Now.ToString("o"));
 	}
 
 	public void changeWater()
 	{
-		SetWaterCleen();
+		SetWaterClean();
 		PlayerPrefs.Save();
 		updateWaterColor();
 		FindObjectOfType<AppManager>().state = AppManager.STATE.WATER_CHANGE_END;
