@@ -459,8 +459,8 @@ public class AppManager : MonoBehaviour
 		for(int weekAfter = 2; weekAfter <= 10; ++weekAfter)
 		{
 			double afterSec = (double)(7 * 24 * 60 * 60) * weekAfter;
-			string remerberText = isLangJa ? (Define.DEFAULT_PLAYER_NAME+"のこと、たまには思い出してあげてください…") : ("Remember " + Define.DEFAULT_PLAYER_NAME + "...");
-			Notification.RegisterLocalNotification(notifyID++, afterSec, remerberText);
+			string rememberText = isLangJa ? (Define.DEFAULT_PLAYER_NAME+"のこと、たまには思い出してあげてください…") : ("Remember " + Define.DEFAULT_PLAYER_NAME + "...");
+			Notification.RegisterLocalNotification(notifyID++, afterSec, rememberText);
 		}
 	}
 
