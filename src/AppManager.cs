@@ -307,10 +307,10 @@ public class AppManager : MonoBehaviour
 			{
 				buttons.SetActive(true);
 				var playerName = FindObjectOfType<Player>().GetPlayerName();
-				var shareUrl = Define.SHARE_TEXT + "\n" + Define.SHARE_URL_TEXT;
-				shareUrl = shareUrl.Replace("[p1]", playerName);
+				var shareText = Define.SHARE_TEXT + "\n" + Define.SHARE_URL_TEXT;
+				shareText = shareText.Replace("[p1]", playerName);
 				SocialConnector.Share(
-					shareUrl,
+					shareText,
 					string.Empty,
 					imagePath
 				);
