@@ -458,7 +458,7 @@ public class AppManager : MonoBehaviour
 		//忘却防止
 		for(int weekAfter = 2; weekAfter <= 10; ++weekAfter)
 		{
-			double afterSec = (double)(7 * 24 * 60 * 60) * weekAfter;
+			double afterSec = 7 * 24 * 60 * 60 * weekAfter;
 			string rememberText = isLangJa ? (Define.DEFAULT_PLAYER_NAME+"のこと、たまには思い出してあげてください…") : ("Remember " + Define.DEFAULT_PLAYER_NAME + "...");
 			Notification.RegisterLocalNotification(notifyID++, afterSec, rememberText);
 		}
