@@ -9,10 +9,6 @@ public class DataTransferCodeInputPanel : MonoBehaviour
 {
 	public InputField inputField;
 
-	public DataTransferCodeInputPanel()
-	{
-	}
-
 	public void OnTextChange()
 	{
 		// A line break typed into the field strips it and drops focus, so Enter ends editing.
